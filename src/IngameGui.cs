@@ -361,6 +361,7 @@ public class IngameGui : MonoBehaviour {
     public void game_ended(bool status) {
 
         game_ended_bool = true;
+        GameManager.is_game_ended = true;
         game_status = status;
         // A win goes through calculate_scores. A loss only shows the fail panel.
         if (status) {

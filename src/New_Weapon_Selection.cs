@@ -33,7 +33,7 @@ public class New_Weapon_Selection : MonoBehaviour {
 	}
 
 	void Start () {
-		
+		ads_obj = GameObject.FindGameObjectWithTag ("ads_obj");
 	}
 	
 	// Update is called once per frame

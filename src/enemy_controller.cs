@@ -105,6 +105,7 @@ public class enemy_controller : MonoBehaviour {
 			return;
 		}
 		is_running = false;
+		anim.CrossFade (animations [5], 0.01f);
 		current_animation = animations [5];
 	}
 

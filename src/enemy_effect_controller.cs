@@ -60,7 +60,7 @@ public class enemy_effect_controller : MonoBehaviour {
 			yield return null;
 
 		// this will send kill signal to the target enemy
-		enemy_anim.transform.root.gameObject.SendMessage ("start_killing_player");
+		enemy_anim.transform.root.gameObject.SendMessage ("start_shooting");
 
 		// disable player's gun while he's doing his turnaround
 		player_obj.SendMessage ("hide_gun");

@@ -447,7 +447,7 @@ public class main_menu_1 : MonoBehaviour
 
         if (Character_Selection.activeInHierarchy)
         {
-            Character_Selection.SendMessage("make_character_disable");
+            Character_Selection.SendMessage("make_weapon_disable");
         }
 
 

@@ -51,6 +51,7 @@ public class store_item_controller : MonoBehaviour {
 	public void bombard_enemies(){
 		if(air_strike_count > 0){
 			consume_air_strike();
+			Instantiate (gernade, player.transform.position, Quaternion.identity);
 		}
 	}
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIButton : MonoBehaviour {
+
+	public static bool pressed;
+}
