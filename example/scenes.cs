@@ -22,7 +22,7 @@ public static class scenes
 		if (tag != null) g.tag = tag;
 		g.SetActive(active);
 		if (parent != null) g.transform.parent = parent.transform;
-		g.transform.position = new Vector3(x, y, z);
+		g.transform.position = (parent == null ? Vector3.zero : parent.transform.position) + new Vector3(x, y, z);
 		return g;
 	}
 
@@ -237,11 +237,12 @@ public static class scenes
 		var runs = obj("run_positions", "PlayerRunPosition");
 		var nexts = obj("next_positions", "PlayerNextPosition");
 		var paths = obj("run_paths", "PlayerRunPath");
+		float[] run_x = { 4, 16 }, next_x = { 10, 24 };
 		for (int i = 0; i < 2; i++)
 		{
-			obj("run_position_" + i, null, true, runs, 4 + 10 * i, 0, 0);
-			obj("next_position_" + i, null, true, nexts, 10 + 10 * i, 0, 0);
-			obj("run_path_" + i, null, true, paths, 10 + 10 * i, 0, 0);
+			obj("run_position_" + i, null, true, runs, run_x[i], 0, 0);
+			obj("next_position_" + i, null, true, nexts, next_x[i], 0, 0);
+			obj("run_path_" + i, null, true, paths, next_x[i], 0, 0);
 		}
 		obj("path_follower", "PathFollower").AddComponent<path_follower_clip>().paths = paths;
 	}
@@ -267,7 +268,7 @@ public static class scenes
 			var ai = gunman.AddComponent<Enemy_Gun_AI>();
 			ai.Enemy_Animator = model(gunman, "gunman_model_" + n);
 			ai.bulletPrefab = bullet;
-			ai.bulltPoint = obj("gunman_bullet_point_" + n, null, true, gunman, 30 + 10 * n, 1.5f, 0);
+			ai.bulltPoint = obj("gunman_bullet_point_" + n, null, true, gunman, 0, 1.5f, 0);
 			gunman.AddComponent<EnemyAI>();
 			var points = obj("gunman_points_" + n);
 			float[] xs = { 30, 32, 32, 30, 25 };
@@ -290,7 +291,7 @@ public static class scenes
 		attack.enabled = false;
 		attack.anim_controller = wanderer_model;
 		attack.bullet_prefab = bullet;
-		attack.bullet_fire_pos = obj("wanderer_fire_pos", null, true, wanderer, 0, 1.5f, 16).transform;
+		attack.bullet_fire_pos = obj("wanderer_fire_pos", null, true, wanderer, 0, 1.5f, 0).transform;
 		attack.muzzle = obj("wanderer_muzzle", null, false, wanderer).transform;
 		var damage = wanderer.AddComponent<enemy_damage>();
 		damage.blood_prefab = blood;
@@ -301,11 +302,11 @@ public static class scenes
 		wanderer.AddComponent<NavMeshAgent>();
 
 		var drop = obj("drop_point", null, true, null, 8, 0, 12);
-		var active = obj("active_soldier", null, true, drop, 8, 0, 12);
+		var active = obj("active_soldier", null, true, drop);
 		var sol = active.AddComponent<enemy_attacking_active_sol>();
 		sol.anim_controller = model(active, "active_soldier_model").GetComponent<Animator>();
 		sol.bullet_prefab = bullet;
-		sol.bullet_fire_pos = obj("active_soldier_fire_pos", null, true, active, 8, 1.5f, 12).transform;
+		sol.bullet_fire_pos = obj("active_soldier_fire_pos", null, true, active, 0, 1.5f, 0).transform;
 
 		foreach (var name in new[] { "soldier", "paratrooper" })
 		{
@@ -370,7 +371,8 @@ public class path_follower_clip : MonoBehaviour
 	}
 }
 
-// Host-side stand-in for trigger contacts: an enemy bullet that reaches the Player gets OnTriggerEnter.
+// Host-side stand-in for trigger contacts: an enemy bullet inside the Player's capsule (radius 0.5,
+// height 2) gets OnTriggerEnter.
 public class trigger_contacts : MonoBehaviour
 {
 	void Update()
@@ -379,7 +381,8 @@ public class trigger_contacts : MonoBehaviour
 		if (player == null) return;
 		foreach (enemy_bullet_mover b in FindObjectsOfType(typeof(enemy_bullet_mover)))
 		{
-			if (Vector3.Distance(b.transform.position, player.transform.position) < 0.6f)
+			Vector3 d = b.transform.position - player.transform.position;
+			if (new Vector3(d.x, 0, d.z).magnitude <= 0.5f && d.y >= 0 && d.y <= 2f)
 				b.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
 		}
 	}

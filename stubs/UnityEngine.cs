@@ -50,13 +50,6 @@ namespace UnityEngine
 			Host.pending_destroys.Add((obj, Host.time + t));
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			return Instantiate(original, src.transform.position, src.transform.rotation);
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -98,8 +91,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
 			return (Object[])result;
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public class GameObject : Object
@@ -110,8 +101,6 @@ namespace UnityEngine
 		public Transform transform;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -121,7 +110,6 @@ namespace UnityEngine
 			Host.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active_self; } }
 		public bool activeInHierarchy { get { return active_self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool in_scene { get { return !destroyed && !transform.root.gameObject.is_prefab; } }
@@ -159,8 +147,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject FindGameObjectWithTag(string t)
 		{
@@ -254,7 +240,6 @@ namespace UnityEngine
 		internal GameObject game_object;
 		public GameObject gameObject { get { return game_object; } }
 		public Transform transform { get { return game_object.transform; } }
-		public string tag { get { return game_object.tag; } set { game_object.tag = value; } }
 		public T GetComponent<T>() where T : class { return game_object.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return game_object.GetComponentInChildren<T>(); }
 		public bool CompareTag(string t) { return game_object.tag == t; }
@@ -364,7 +349,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
@@ -415,7 +399,6 @@ namespace UnityEngine
 		internal Vector3 euler;
 		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(float x, float y, float z) { return new Quaternion { euler = new Vector3(x, y, z) }; }
-		public Vector3 eulerAngles { get { return euler; } }
 	}
 
 	public struct Color
@@ -598,11 +581,7 @@ namespace UnityEngine
 		/// <summary>Replaces every scene object with the named scene now.</summary>
 		public static void load_scene(string name)
 		{
-			foreach (GameObject g in objects.ToList()) g.destroy();
-			objects.Clear();
-			routines.Clear();
-			invokes.Clear();
-			pending_destroys.Clear();
+			clear();
 			active_scene = name;
 			building = true;
 			try { scenes[name](); }
@@ -682,7 +661,7 @@ namespace UnityEngine
 		/// <summary>Clears the world for a fresh start: objects, time, logs and requests.</summary>
 		public static void reset()
 		{
-			load_scene_empty();
+			clear();
 			Time.timeScale = 1f;
 			time = 0;
 			pending_scene = null;
@@ -691,7 +670,7 @@ namespace UnityEngine
 			quit_asked = false;
 		}
 
-		static void load_scene_empty()
+		static void clear()
 		{
 			foreach (GameObject g in objects.ToList()) g.destroy();
 			objects.Clear();

@@ -71,6 +71,7 @@ public class game_tests
 	public void G4_loss_shows_the_fail_panel_and_its_store()
 	{
 		play_level();
+		var first = gui;
 		gui.game_ended(false);
 		Assert.True(shown("level_fail_panel"));
 		gui.buy_button_pressed();
@@ -78,16 +79,15 @@ public class game_tests
 		Assert.False(shown("level_fail_panel"));
 		get<store_selection>("store_panel").play_btn_pressed();
 		frames(2);
-		Assert.Equal("1", scene());
-		Assert.False(GameManager.is_game_ended);
+		Assert.NotSame(first, gui);
+		Assert.False(GameManager.is_game_ended || shown("level_fail_panel"));
 	}
 
 	void hit_player(int times)
 	{
 		for (int i = 0; i < times; i++)
 		{
-			var bullet = Object.Instantiate(get<Enemy_Gun_AI>("gunman_0").bulletPrefab);
-			bullet.transform.position = obj("Player").transform.position;
+			Object.Instantiate(get<Enemy_Gun_AI>("gunman_0").bulletPrefab, obj("Player").transform.position, Quaternion.identity);
 		}
 		Host.frame();
 	}
@@ -187,15 +187,22 @@ public class game_tests
 		Assert.Equal(1, get<ads_billing>("ads_obj").ads_shown);
 		Host.run(1.5f);
 		Assert.True(shown("rate_us_panel"));
+		gui.rate_us_clossed();
+		Assert.False(shown("rate_us_panel"));
+		gui.fb_link();
+		gui.simple_rate_us();
 		gui.rate_us_pressed();
 		Assert.False(shown("rate_us_panel"));
-		Assert.Equal(links.rate_us_link, Host.opened_urls.Single());
+		Assert.Equal(new[] { links.fb_link, links.rate_us_link, links.rate_us_link }, Host.opened_urls);
 		gui.success_effect_completed();
 		Host.run(1.5f);
 		Assert.True(shown("share_us_panel"));
 		gui.share_add_coins();
 		Assert.Equal(100, pref("total_coins"));
 		Assert.Equal("100", text("game_end_total_coins"));
+		gui.share_close_btn();
+		Assert.False(shown("share_us_panel"));
+		obj("share_us_panel").SetActive(true);
 		gui.ok_pressed_share_added_coins();
 		Assert.False(shown("share_us_panel"));
 		gui.no_ads();
@@ -301,6 +308,9 @@ public class game_tests
 		Assert.True(shown("pause_panel"));
 		Assert.False(shown("store_panel"));
 		Assert.Equal(1f, Time.timeScale);
+		gui.medi_kit_pressed();
+		Assert.True(shown("store_panel"));
+		Assert.Equal(0f, Time.timeScale);
 	}
 
 	[Fact]
@@ -374,10 +384,23 @@ public class game_tests
 		shooter.enabled = true;
 		Host.frame();
 		shooter.next_pos_is(obj("cover_0").transform, 0);
-		Host.run(1.5f);
 		var a = model("wanderer_model");
+		Host.run(0.2f);
+		shooter.play_hit_2();
+		var at = obj("wanderer").transform.position;
+		enter(a, "hit_state", 8);
+		Assert.Equal(at, obj("wanderer").transform.position);
+		enter(a, "idle", 2);
+		Assert.NotEqual(at, obj("wanderer").transform.position);
+		Assert.False(a.GetBool("being_hit"));
+		Host.run(1.5f);
 		Assert.True(a.GetBool("attack") && a.GetBool("shoot"));
-		enter(a, "shooting_state", 10);
+		a.Play("shooting_state");
+		Host.frame();
+		Assert.False(shown("wanderer_muzzle"));
+		frames(2);
+		Assert.True(shown("wanderer_muzzle"));
+		frames(7);
 		Assert.True(count<enemy_bullet_mover>() >= 5);
 		var fifth = Object.FindObjectsOfType(typeof(enemy_bullet_mover)).Cast<enemy_bullet_mover>().OrderBy(b => b.name).ToList();
 		Assert.Contains(fifth, b => b.target == obj("Player").transform.position);
@@ -391,6 +414,15 @@ public class game_tests
 		enter(a, "crouch_state", 10);
 		enter(a, "idle", 2);
 		Assert.True(a.GetBool("attack"));
+		shooter.play_hit_2();
+		Assert.True(a.GetBool("being_hit"));
+		Host.run(0.25f);
+		Assert.False(a.GetBool("being_hit"));
+		shooter.next_pos_is(obj("cover_1").transform, 1);
+		shooter.stop_movement();
+		at = obj("wanderer").transform.position;
+		Host.run(0.5f);
+		Assert.Equal(at, obj("wanderer").transform.position);
 	}
 
 	[Fact]
@@ -398,7 +430,12 @@ public class game_tests
 	{
 		play_level();
 		Assert.Null(obj("active_soldier").transform.parent);
-		get<enemy_attacking_active_sol>("active_soldier").next_pos_is(obj("cover_1").transform, 0);
+		var sol = get<enemy_attacking_active_sol>("active_soldier");
+		sol.next_pos_is(obj("cover_1").transform, 0);
+		sol.stop_movement();
+		Host.run(0.5f);
+		Assert.Equal(new Vector3(8, 0, 12), obj("active_soldier").transform.position);
+		sol.next_pos_is(obj("cover_1").transform, 0);
 		Host.run(3f);
 		var a = model("active_soldier_model");
 		Assert.True(a.GetBool("attack"));
@@ -468,6 +505,26 @@ public class game_tests
 		Assert.NotNull(obj("wanderer"));
 		Host.run(0.2f);
 		Assert.Null(obj("wanderer"));
+	}
+
+	[Fact]
+	public void G25_air_strike_and_golden_shot_on_a_soldier()
+	{
+		play_level();
+		get<enemy_movement2>("wanderer").enabled = false;
+		var shooter = get<enemy_attacking_1>("wanderer");
+		shooter.enabled = true;
+		shooter.next_pos_is(obj("cover_0").transform, 0);
+		Host.frame();
+		var damage = get<enemy_damage>("wanderer");
+		damage.golden_shot_stop_navmesh_agent();
+		var at = obj("wanderer").transform.position;
+		Host.run(0.5f);
+		Assert.Equal(at, obj("wanderer").transform.position);
+		damage.die_with_air_strike();
+		Assert.True(damage.is_dead);
+		Assert.False(shooter.enabled);
+		Assert.NotNull(obj("air_strike_explosion(Clone)"));
 	}
 
 	[Fact]

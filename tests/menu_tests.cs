@@ -143,7 +143,8 @@ public class menu_tests
 		get<header_panel>("header").privacy_btn();
 		get<header_panel>("header").fb_btn();
 		menu.more_game_pressed();
-		Assert.Equal(new[] { links.rate_us_link, links.privacy_link, links.fb_link, links.more_games_link }, Host.opened_urls);
+		menu.fb_link();
+		Assert.Equal(new[] { links.rate_us_link, links.privacy_link, links.fb_link, links.more_games_link, links.fb_link }, Host.opened_urls);
 	}
 
 	[Fact]
@@ -154,6 +155,9 @@ public class menu_tests
 		Assert.True(shown("rate_us_panel"));
 		Assert.False(Host.quit_asked);
 		menu.close_btn_rate_us();
+		Assert.True(Host.quit_asked);
+		Host.quit_asked = false;
+		menu.close_btn_share_us();
 		Assert.True(Host.quit_asked);
 	}
 
@@ -246,6 +250,9 @@ public class menu_tests
 		Assert.True(shown("r_U_sure_Panel"));
 		nec.Special_No();
 		Assert.False(shown("r_U_sure_Panel"));
+		nec.Specia_Offer_Close_Btn();
+		nec.Special_Yes();
+		Assert.False(shown("r_U_sure_Panel"));
 	}
 
 	[Fact]
@@ -279,6 +286,18 @@ public class menu_tests
 		Assert.Equal(8, pref("medic_pack_count"));
 		Assert.Equal(3, pref("air_strike_count"));
 		Assert.Equal("8", text("medic_pack_count_label"));
+		store.openNEC();
+		Assert.True(shown("nec_panel"));
+		Assert.False(shown("btnBuyMedic"));
+		obj("nec_panel").SetActive(false);
+		store.buy_medic_pack(0);
+		store.open_nec_panel();
+		Assert.True(shown("nec_panel"));
+		Assert.False(shown("btnBuyMedic"));
+		store.prev_panel_store(obj("main_menu_panel"));
+		Assert.False(shown("store_panel"));
+		menu.store_open();
+		store.buy_medic_pack(0);
 		store.back_pressed();
 		Assert.False(shown("store_panel") || shown("btnBuyMedic"));
 		menu.store_open();
@@ -309,6 +328,8 @@ public class menu_tests
 		Assert.True(shown("unlockAllEpisodes"));
 		menu.unlock_Episodes_Btn_Pressed();
 		Assert.Equal(1, game_data.Instance.get_level_no());
+		menu.close_Unlcok_allEpisode_Panel();
+		Assert.False(shown("unlockAllEpisodes"));
 		billing.answers_paid = true;
 		menu.unlock_Episodes_Btn_Pressed();
 		Assert.Equal(20, game_data.Instance.get_level_no());

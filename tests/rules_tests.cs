@@ -196,6 +196,9 @@ public class rules_tests
 		gui.sound_clicked(obj("sound_btn"));
 		Assert.Equal("no", PlayerPrefs.GetString("Sound"));
 		Assert.Equal("sound_unmuted", image("sound_btn").sprite.name);
+		gui.music_clicked(obj("music_btn"));
+		Assert.Equal("yes", PlayerPrefs.GetString("Music"));
+		Assert.Equal("music_muted", image("music_btn").sprite.name);
 	}
 
 	[Fact]
