@@ -193,7 +193,6 @@ public static class scenes
 		with_image(obj("touch_joystick"));
 		with_image(obj("handle_of_joystick"));
 		gui.btns = new[] { obj("pause_btn"), obj("help_btn") };
-		gui.ingame_btn = gui.btns;
 		gui.Hero_Images = sprites("hero", 4);
 		gui.Boss_Images = sprites("boss", 5);
 		var coins = obj("coinsJ");
@@ -209,7 +208,6 @@ public static class scenes
 		var items = obj("store_item_controller", "store_item_controller");
 		var store_items = items.AddComponent<store_item_controller>();
 		store_items.gernade = grenade;
-		store_items.jet = obj("jet", null, false);
 		obj("time_controller", "Time_Controller").AddComponent<time_controller>();
 
 		player();
@@ -297,7 +295,6 @@ public static class scenes
 		damage.blood_prefab = blood;
 		damage.explosion_prefeb = explosion;
 		damage.barrel_explosion = explosion;
-		damage.smoke_explosion = explosion;
 		damage.health_dis_contrl = health_bar(wanderer);
 		wanderer.AddComponent<NavMeshAgent>();
 
@@ -315,12 +312,9 @@ public static class scenes
 			var c = s.AddComponent<enemy_controller>();
 			c.anim = s.AddComponent<Animation>();
 			c.animations = new[] { "idle", "walk", "run", "aim", "die", "shoot", "explode_die", "start" };
-			c.bullet_prefab = bullet;
-			c.bullet_fire_pos = obj(name + "_fire_pos", null, true, s).transform;
 			c.blood_prefab = blood;
-			c.blood_ins_pos = c.bullet_fire_pos;
+			c.blood_ins_pos = obj(name + "_blood_pos", null, true, s).transform;
 			c.air_strike_explosion = explosion;
-			c.arrow_ptr = obj(name + "_arrow", null, true, s);
 			c.health_dis_contrl = health_bar(s);
 			if (name == "paratrooper")
 			{

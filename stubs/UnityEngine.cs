@@ -52,31 +52,12 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			var map = new Dictionary<Object, Object>();
-			GameObject copy = GameObject.copy_tree(src, map);
-			foreach (Object o in map.Values)
-			{
-				if (o is Component c && !(c is Transform)) remap_fields(c, map);
-			}
+			if (!(original is GameObject src)) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject copy = GameObject.copy_tree(src);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			copy.refresh();
-			return (T)map[original];
-		}
-
-		// References to objects inside the copied tree point at their copies, as in Unity.
-		static void remap_fields(Component c, Dictionary<Object, Object> map)
-		{
-			for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
-			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					object v = f.GetValue(c);
-					if (v is Object o && map.TryGetValue(o, out Object to)) f.SetValue(c, to);
-				}
-			}
+			return (T)(Object)copy;
 		}
 
 		public static Object FindObjectOfType(Type type)
@@ -193,15 +174,14 @@ namespace UnityEngine
 			foreach (Transform child in transform.children.ToList()) child.gameObject.refresh();
 		}
 
-		internal static GameObject copy_tree(GameObject src, Dictionary<Object, Object> map)
+		// Field values are copied as they are.
+		internal static GameObject copy_tree(GameObject src)
 		{
 			var copy = new GameObject(src.transform.parent == null ? src.name + "(Clone)" : src.name);
 			copy.tag = src.tag;
 			copy.active_self = src.active_self;
 			copy.transform.local_position = src.transform.local_position;
 			copy.transform.rotation = src.transform.rotation;
-			map[src] = copy;
-			map[src.transform] = copy.transform;
 			foreach (Component c in src.components)
 			{
 				if (c is Transform) continue;
@@ -209,11 +189,10 @@ namespace UnityEngine
 				cc.game_object = copy;
 				cc.on_copy();
 				copy.components.Add(cc);
-				map[c] = cc;
 			}
 			foreach (Transform child in src.transform.children)
 			{
-				GameObject child_copy = copy_tree(child.gameObject, map);
+				GameObject child_copy = copy_tree(child.gameObject);
 				child_copy.transform.attach_to(copy.transform);
 			}
 			return copy;
@@ -495,7 +474,6 @@ namespace UnityEngine
 		public bool GetBool(string p) { return parameters.TryGetValue(p, out object v) && v is bool b && b; }
 		public void SetFloat(string p, float v) { parameters[p] = v; }
 		public float GetFloat(string p) { return parameters.TryGetValue(p, out object v) && v is float f ? f : 0f; }
-		internal override void on_copy() { base.on_copy(); parameters = new Dictionary<string, object>(parameters); }
 	}
 
 	public class AnimationState { public float speed = 1f; }
@@ -510,7 +488,6 @@ namespace UnityEngine
 		}
 		public void CrossFade(string clip, float fade_length) { playing = clip; }
 		public bool IsPlaying(string clip) { return playing == clip; }
-		internal override void on_copy() { base.on_copy(); states = new Dictionary<string, AnimationState>(); }
 	}
 
 	public class AudioClip : Object { }

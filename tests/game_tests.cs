@@ -6,7 +6,6 @@ using static world;
 
 public class game_tests
 {
-	IngameGui gui { get { return get<IngameGui>("Ingamegui"); } }
 	PlayerCombat combat { get { return get<PlayerCombat>("Player"); } }
 	Animator model(string name) { return get<Animator>(name); }
 
@@ -369,6 +368,17 @@ public class game_tests
 		Assert.Equal(1, count<enemy_bullet_mover>());
 	}
 
+	enemy_attacking_1 take_cover()
+	{
+		play_level();
+		get<enemy_movement2>("wanderer").enabled = false;
+		var shooter = get<enemy_attacking_1>("wanderer");
+		shooter.enabled = true;
+		Host.frame();
+		shooter.next_pos_is(obj("cover_0").transform, 0);
+		return shooter;
+	}
+
 	void enter(Animator a, string state, int stay)
 	{
 		a.Play(state);
@@ -378,12 +388,7 @@ public class game_tests
 	[Fact]
 	public void G21_cover_shooter_runs_shoots_and_crouches()
 	{
-		play_level();
-		get<enemy_movement2>("wanderer").enabled = false;
-		var shooter = get<enemy_attacking_1>("wanderer");
-		shooter.enabled = true;
-		Host.frame();
-		shooter.next_pos_is(obj("cover_0").transform, 0);
+		var shooter = take_cover();
 		var a = model("wanderer_model");
 		Host.run(0.2f);
 		shooter.play_hit_2();
@@ -510,12 +515,7 @@ public class game_tests
 	[Fact]
 	public void G25_air_strike_and_golden_shot_on_a_soldier()
 	{
-		play_level();
-		get<enemy_movement2>("wanderer").enabled = false;
-		var shooter = get<enemy_attacking_1>("wanderer");
-		shooter.enabled = true;
-		shooter.next_pos_is(obj("cover_0").transform, 0);
-		Host.frame();
+		var shooter = take_cover();
 		var damage = get<enemy_damage>("wanderer");
 		damage.golden_shot_stop_navmesh_agent();
 		var at = obj("wanderer").transform.position;

@@ -5,7 +5,6 @@ using static world;
 
 public class menu_tests
 {
-	main_menu_1 menu { get { return get<main_menu_1>("Canvas"); } }
 	New_Weapon_Selection weapons { get { return get<New_Weapon_Selection>("Weapon_Selection"); } }
 	nec_selection nec { get { return get<nec_selection>("nec_panel"); } }
 	store_selection store { get { return get<store_selection>("store_panel"); } }

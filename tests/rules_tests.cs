@@ -5,9 +5,6 @@ using static world;
 
 public class rules_tests
 {
-	main_menu_1 menu { get { return get<main_menu_1>("Canvas"); } }
-	IngameGui gui { get { return get<IngameGui>("Ingamegui"); } }
-
 	[Fact]
 	public void exit_offers_share_want_to_rate_once_or_quits()
 	{

@@ -30,6 +30,9 @@ public static class world
 		Host.frame();
 	}
 
+	public static main_menu_1 menu { get { return get<main_menu_1>("Canvas"); } }
+	public static IngameGui gui { get { return get<IngameGui>("Ingamegui"); } }
+
 	public static GameObject obj(string name) { return Host.find(name); }
 	public static T get<T>(string name) where T : class { return Host.find(name).GetComponent<T>(); }
 	public static bool shown(string name) { return Host.find(name).activeInHierarchy; }
