@@ -1,5 +1,5 @@
 // Plays Unity's part: starts the main menu, runs the frame loop and reads one command a line.
-//   <object> <method> [args]   presses a button: calls that public method on the object's components
+//   <object> <method> [args]   presses a button: calls that public method on the object's components, an enabled one first
 //   wait <seconds>             runs that much time, frame by frame
 //   show <object>              prints whether it is active and its Text, Image and Slider values
 //   prefs                      prints the saved values
@@ -27,14 +27,13 @@ public static class Program
 		{
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0 || words[0].StartsWith("#")) continue;
-			string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+			int loads = Host.scenes_loaded;
 			try { command(words); }
 			catch (Exception e) { Console.WriteLine("error: " + (e is TargetInvocationException t ? t.InnerException : e).Message); }
 			if (words[0] == "quit") break;
 			Host.frame();
-			string now = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-			if (now == scene) continue;
-			Console.WriteLine("scene " + now);
+			if (Host.scenes_loaded == loads) continue;
+			Console.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Host.frame();
 		}
 		Console.WriteLine("bye");
@@ -53,7 +52,7 @@ public static class Program
 		}
 		GameObject target = find(words[0]);
 		string[] args = words.Skip(2).ToArray();
-		foreach (Component c in target.GetComponents(typeof(Component)))
+		foreach (Component c in target.GetComponents(typeof(Component)).OrderBy(c => c is Behaviour b && !b.enabled))
 		{
 			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == words[1] && x.GetParameters().Length == args.Length);
 			if (m == null) continue;
@@ -75,6 +74,7 @@ public static class Program
 		if (type == typeof(bool)) return bool.Parse(word);
 		if (type == typeof(string)) return word;
 		GameObject g = find(word);
+		if (type == typeof(Vector3)) return g.transform.position;
 		return type == typeof(GameObject) ? g : g.GetComponent(type);
 	}
 

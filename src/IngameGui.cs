@@ -207,6 +207,10 @@ public class IngameGui : MonoBehaviour {
     //**************        Update() Method Start           ***********
     void Update() {
 
+        if (!game_ended_bool) {
+            time_remain += Time.deltaTime;
+            update_time_gui();
+        }
 
         if (is_Waiting) {
 
@@ -537,7 +541,7 @@ public class IngameGui : MonoBehaviour {
         if (game_ended_bool == true) {
             return;
         }
-        string temp = Mathf.Floor(time_remain / 60).ToString("00") + ":" + (time_remain % 60).ToString("00");
+        string temp = Mathf.Floor(time_remain / 60).ToString("00") + ":" + Mathf.Floor(time_remain % 60).ToString("00");
         time_remain_text.text = temp;
         time_taken_to_com_level = time_remain;
     }
@@ -751,9 +755,9 @@ public class IngameGui : MonoBehaviour {
 
         Episode_Num = game_data.Instance.level_no;
 
-        // Levels 1 and 4 share Boss_Images[3]. Levels outside 1–5 keep the current portrait.
+        // Level n shows Boss_Images[n-1]. Levels outside 1–5 keep the current portrait.
         if (Episode_Num == 1) {
-            BossPotrait.GetComponent<Image>().sprite = Boss_Images[3];
+            BossPotrait.GetComponent<Image>().sprite = Boss_Images[0];
 
         }
         else if (Episode_Num == 2) {
@@ -949,6 +953,7 @@ public class IngameGui : MonoBehaviour {
         }
         else {
             store_panel.SetActive(true);
+            store_panel.SendMessage("set_prev_panel", ingame_panel);
         }
     }
 
@@ -958,6 +963,7 @@ public class IngameGui : MonoBehaviour {
         }
         else {
             store_panel.SetActive(true);
+            store_panel.SendMessage("set_prev_panel", ingame_panel);
         }
     }
 

@@ -17,5 +17,8 @@ public class curve_fadeout_image : MonoBehaviour {
 		incrementStep = Mathf.Clamp (incrementStep + Time.deltaTime / fade_time, 0f, 1f);
 		Image image = GetComponent<Image> ();
 		image.color = new Color (image.color.r, image.color.g, image.color.b, 1f - incrementStep);
+		if (incrementStep >= 1f) {
+			gameObject.SetActive (false);
+		}
 	}
 }

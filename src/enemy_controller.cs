@@ -33,7 +33,7 @@ public class enemy_controller : MonoBehaviour {
 	Vector3 target_point;
 	int counter = 0;
 
-	bool is_soldier_dead;
+	bool is_soldier_dead { get { return is_dead; } }
 
 	int bullet_count;
 

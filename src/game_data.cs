@@ -32,7 +32,7 @@ public class game_data {
 	}
 
 	public int get_ist_character_no() {
-		return PlayerPrefs.GetInt ("ist_character_no", 1);
+		return get_ist_weapon_no ();
 	}
 
 	public int get_ist_weapon_no() {

@@ -540,6 +540,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static string pending_scene;
 		internal static string active_scene = "";
+		public static int scenes_loaded;
 
 		public static readonly List<string> opened_urls = new List<string>();
 		public static readonly List<string> errors = new List<string>();
@@ -559,6 +560,7 @@ namespace UnityEngine
 		public static void load_scene(string name)
 		{
 			clear();
+			scenes_loaded++;
 			active_scene = name;
 			building = true;
 			try { scenes[name](); }

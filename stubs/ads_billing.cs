@@ -1,5 +1,5 @@
 // Stand-in for the ads and in-app billing service that sits on the object tagged "ads_obj".
-// Ads show nothing. Every purchase answers unpaid: nothing is bought and no callback is sent.
+// Ads show nothing but a log line. Every purchase answers unpaid: nothing is bought and no callback is sent.
 // Only a test's own call may set answers_paid; then the unlock purchases call back as the store would.
 using UnityEngine;
 
@@ -10,11 +10,11 @@ public class ads_billing : MonoBehaviour
 	public string last_request;
 	GameObject callback_object;
 
-	void start_ad() { ads_shown++; last_request = "start_ad"; }
-	void start_ad_dev() { ads_shown++; last_request = "start_ad_dev"; }
+	void start_ad() { show("start_ad"); }
+	void start_ad_dev() { show("start_ad_dev"); }
 	void get_callback_gameobject(GameObject callback) { callback_object = callback; }
 	void get_values_of_coins() { }
-	void buy_remove_ads() { last_request = "buy_remove_ads"; }
+	void buy_remove_ads() { buy("buy_remove_ads", null); }
 	void buy_unlock_all_episodes() { buy("buy_unlock_all_episodes", "purchased_complete_unlock_episode"); }
 	void buy_unlock_all_characters() { buy("buy_unlock_all_characters", "purchased_complete_unlock_characters"); }
 	void buy_unlock_all_characters_special() { buy("buy_unlock_all_characters_special", "purchased_complete_unlock_characters_special_offer"); }
@@ -26,6 +26,13 @@ public class ads_billing : MonoBehaviour
 	void buy_cash_pack_6() { buy("buy_cash_pack_6", null); }
 	void buy_cash_pack_7() { buy("buy_cash_pack_7", null); }
 	void buy_cash_pack_8() { buy("buy_cash_pack_8", null); }
+
+	void show(string request)
+	{
+		ads_shown++;
+		last_request = request;
+		Debug.Log("ads: " + request);
+	}
 
 	void buy(string request, string on_paid)
 	{

@@ -16,14 +16,21 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G1_hud_shows_the_hero_and_item_counts()
+	public void G1_hud_shows_the_hero_picked_on_the_menu_and_item_counts()
 	{
-		play_level(("ist_character_no", 4), ("air_strike_count", 3), ("medic_pack_count", 2));
-		Assert.Equal("Spidiie", text("HeroNameText"));
-		Assert.Equal("hero_3", image("HeroPotrait").sprite.name);
-		Assert.Equal("hero_3", image("HeroImage").sprite.name);
+		start("main_menu");
+		menu.fighter_btn_pressed();
+		var pick = get<New_Weapon_Selection>("Weapon_Selection");
+		pick.next_character_btn_click();
+		pick.buy_character(get<UnityEngine.UI.Text>("price_2"));
+		pick.next_pressed();
+		menu.play_btn_presssed();
+		frames(2);
+		Assert.Equal("John", text("HeroNameText"));
+		Assert.Equal("hero_1", image("HeroPotrait").sprite.name);
+		Assert.Equal("hero_1", image("HeroImage").sprite.name);
 		Assert.Equal("3", text("air_strike_count"));
-		Assert.Equal("2", text("medi_kit_count"));
+		Assert.Equal("1", text("medi_kit_count"));
 	}
 
 	[Fact]
@@ -236,22 +243,22 @@ public class game_tests
 	public void G13_boss_portrait_follows_the_level()
 	{
 		play_level();
-		game_data.Instance.level_no = 5;
+		game_data.Instance.level_no = 1;
 		gui.Show_Boss_Image();
-		Assert.Equal("boss_4", image("BossPotrait").sprite.name);
+		Assert.Equal("boss_0", image("BossPotrait").sprite.name);
 	}
 
 	[Fact]
-	public void G14_clock_shows_minutes_and_seconds_until_the_end()
+	public void G14_clock_runs_from_zero_until_the_end()
 	{
 		play_level();
-		gui.time_remain = 65;
-		gui.update_time_gui();
-		Assert.Equal("01:05", text("time_remain_text"));
-		gui.game_ended(false);
-		gui.time_remain = 80;
-		gui.update_time_gui();
-		Assert.Equal("01:05", text("time_remain_text"));
+		Host.run(59.6f);
+		Assert.Equal("00:59", text("time_remain_text"));
+		Host.run(65.4f);
+		gui.game_ended(true);
+		Assert.Equal("02:05", text("game_end_total_time"));
+		Host.run(5f);
+		Assert.Equal("02:05", text("time_remain_text"));
 	}
 
 	[Fact]
@@ -302,14 +309,18 @@ public class game_tests
 		store.btnBuyAirstrike();
 		Assert.Equal("1", text("air_strike_count"));
 		Assert.Equal(50, pref("total_coins"));
-		store.set_prev_panel(obj("pause_panel"));
 		store.play_btn_pressed();
-		Assert.True(shown("pause_panel"));
+		Assert.True(shown("ingame_panel"));
 		Assert.False(shown("store_panel"));
 		Assert.Equal(1f, Time.timeScale);
+		play_level();
 		gui.medi_kit_pressed();
+		Host.frame();
 		Assert.True(shown("store_panel"));
 		Assert.Equal(0f, Time.timeScale);
+		get<store_selection>("store_panel").play_btn_pressed();
+		Assert.False(shown("store_panel"));
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -481,6 +492,8 @@ public class game_tests
 		soldier.explode(new Vector3(-6, 0, 30));
 		Assert.True(get<Animation>("soldier").IsPlaying("explode_die"));
 		Assert.Equal(0.8f, get<Animation>("soldier")["explode_die"].speed);
+		soldier.damage();
+		Assert.True(get<Animation>("soldier").IsPlaying("explode_die"));
 		var para = get<enemy_controller>("paratrooper");
 		Assert.Equal(50f, para.transform.position.y);
 		para.die_with_air_strike();
@@ -561,7 +574,10 @@ public class game_tests
 		Host.run(0.2f);
 		Assert.True(get<Animation>("soldier").IsPlaying("shoot"));
 		Assert.True(shown("carried_weapon_1"));
-		Assert.False(shown("hand_weapon_1"));
+		Assert.False(shown("hand_weapon_1") || shown("fade"));
+		get<enemy_effect_controller>("effect").start_the_effect(get<Animation>("soldier"));
+		Host.frame();
+		Assert.True(image("fade").color.a > 0.9f);
 		Assert.Empty(Host.errors);
 	}
 

@@ -196,11 +196,13 @@ public class menu_tests
 	{
 		start("main_menu");
 		menu.Weapons_Btn_Pressed();
+		Assert.Equal("150", text("total_coins_text"));
 		weapons.next_character_btn_click();
 		weapons.buy_character(get<UnityEngine.UI.Text>("price_2"));
 		Assert.Equal(1, pref("Weapons_unlocked_2"));
 		Assert.Equal(2, pref("ist_weapon_no"));
 		Assert.Equal(50, pref("total_coins"));
+		Assert.Equal("50", text("total_coins_text"));
 		Assert.False(shown("not_enough_coins"));
 	}
 

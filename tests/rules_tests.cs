@@ -157,20 +157,19 @@ public class rules_tests
 		string[] names = { "Peter", "John", "Robert", "Spidiie" };
 		for (int n = 1; n <= 4; n++)
 		{
-			start("1", ("ist_character_no", n));
+			start("1", ("ist_weapon_no", n));
 			Assert.Equal(names[n - 1], text("HeroNameText"));
 			Assert.Equal("hero_" + (n - 1), image("HeroPotrait").sprite.name);
 		}
-		start("1", ("ist_character_no", 5));
+		start("1", ("ist_weapon_no", 5));
 		Assert.Equal("", text("HeroNameText"));
 		Assert.Null(image("HeroPotrait").sprite);
 
-		int[] boss = { 3, 1, 2, 3, 4 };
 		for (int level = 1; level <= 5; level++)
 		{
 			game_data.Instance.level_no = level;
 			gui.Show_Boss_Image();
-			Assert.Equal("boss_" + boss[level - 1], image("BossPotrait").sprite.name);
+			Assert.Equal("boss_" + (level - 1), image("BossPotrait").sprite.name);
 		}
 		game_data.Instance.level_no = 6;
 		gui.Show_Boss_Image();
