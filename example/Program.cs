@@ -1,5 +1,6 @@
 // Plays Unity's part: starts the main menu, runs the frame loop and reads one command a line.
-//   <object> <method> [args]   presses a button: calls that public method on the object's components, an enabled one first
+//   <object> <method> [args]   presses a button: calls that public method on the object's components,
+//                              an enabled one first
 //   wait <seconds>             runs that much time, frame by frame
 //   show <object>              prints whether it is active and its Text, Image and Slider values
 //   prefs                      prints the saved values

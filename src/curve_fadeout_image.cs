@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Once enabled, incrementStep rises from 0 to 1 over fade_time seconds while the Image fades out.
+/// Once enabled, incrementStep rises from 0 to 1 over fade_time seconds while the Image fades out;
+/// then the object hides itself, so the next enable fades again.
 /// </summary>
 public class curve_fadeout_image : MonoBehaviour {
 

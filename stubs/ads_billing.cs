@@ -1,6 +1,7 @@
 // Stand-in for the ads and in-app billing service that sits on the object tagged "ads_obj".
-// Ads show nothing but a log line. Every purchase answers unpaid: nothing is bought and no callback is sent.
-// Only a test's own call may set answers_paid; then the unlock purchases call back as the store would.
+// Ads only log their request. Every purchase answers unpaid: nothing is bought and no callback is
+// sent. Only a test's own call may set answers_paid; then the unlock purchases call back as the store
+// would.
 using UnityEngine;
 
 public class ads_billing : MonoBehaviour
