@@ -782,7 +782,8 @@ public class IngameGui : MonoBehaviour {
         Magic_Refresh_Content.raycastTarget = true;
         Magic_Refresh_Content.fillAmount = 1;
         time_Remaining = waitTime_For_Magic;
-        StartCoroutine(CountTime());
+        StopCoroutine("CountTime");
+        StartCoroutine("CountTime");
 
 
         once_Magic = false;

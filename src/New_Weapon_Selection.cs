@@ -52,7 +52,7 @@ public class New_Weapon_Selection : MonoBehaviour {
 		// Weapons are numbered from 1; guns[0] is not touched by this loop.
 		for (int i = 1; i < guns.Length; i++) {
 
-			if (i == get_value) {
+			if (i == get_value || (i == 1 && get_value >= guns.Length)) {
 
 				if (get_value < guns.Length) {
 					guns [get_value].SetActive (true);

@@ -22,7 +22,7 @@ public class header_panel : MonoBehaviour
         {
             PlayerPrefs.SetInt("current_rank", 1);
         }
-        game_data.Instance.player_rank = "1";
+        game_data.Instance.player_rank = PlayerPrefs.GetInt("current_rank").ToString();
         player_name.text = "Ninja";
         player_rank.text = PlayerPrefs.GetInt("current_rank").ToString();
 

@@ -94,7 +94,7 @@ public class main_menu_1 : MonoBehaviour
 
         if ((!PlayerPrefs.HasKey("first_time_Info")))
         {
-            PlayerPrefs.SetInt("first_time_vid", 1);
+            PlayerPrefs.SetInt("first_time_Info", 1);
         }
 
 
@@ -312,15 +312,16 @@ public class main_menu_1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Steps are 0.2. The stored value changes only while below 1 (plus) or above 0 (minus), but
-    /// GameManager always receives the current value. Example: 0.5 plus twice gives about 0.9.
+    /// Steps are 0.2, kept within 0..1. The stored value changes only while below 1 (plus) or above
+    /// 0 (minus), but GameManager always receives the current value. Example: 0.5 plus three times
+    /// gives 1.
     /// </summary>
     public void music_clicked_plus(Image music_image)
     {
         float temp = PlayerPrefs.GetFloat("music_value");
         if (temp < 1)
         {
-            temp = temp + 0.2f;
+            temp = Mathf.Clamp(temp + 0.2f, 0f, 1f);
             music_image.fillAmount = temp;
             PlayerPrefs.SetFloat("music_value", temp);
         }
@@ -333,7 +334,7 @@ public class main_menu_1 : MonoBehaviour
         float temp = PlayerPrefs.GetFloat("music_value");
         if (temp > 0)
         {
-            temp = temp - 0.2f;
+            temp = Mathf.Clamp(temp - 0.2f, 0f, 1f);
             music_image.fillAmount = temp;
             PlayerPrefs.SetFloat("music_value", temp);
         }
@@ -346,7 +347,7 @@ public class main_menu_1 : MonoBehaviour
         float temp = PlayerPrefs.GetFloat("sound_value");
         if (temp < 1)
         {
-            temp = temp + 0.2f;
+            temp = Mathf.Clamp(temp + 0.2f, 0f, 1f);
             sound_image.fillAmount = temp;
             PlayerPrefs.SetFloat("sound_value", temp);
         }
@@ -359,7 +360,7 @@ public class main_menu_1 : MonoBehaviour
         float temp = PlayerPrefs.GetFloat("sound_value");
         if (temp > 0)
         {
-            temp = temp - 0.2f;
+            temp = Mathf.Clamp(temp - 0.2f, 0f, 1f);
             sound_image.fillAmount = temp;
             PlayerPrefs.SetFloat("sound_value", temp);
         }

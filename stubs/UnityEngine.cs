@@ -258,9 +258,20 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine)
+		public Coroutine StartCoroutine(IEnumerator routine) { return start(routine, null); }
+
+		// Only a routine started by name can be stopped by name, as in Unity.
+		public Coroutine StartCoroutine(string method)
 		{
-			var r = new Host.Routine { owner = this, it = routine };
+			var m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			return start((IEnumerator)m.Invoke(this, null), method);
+		}
+
+		public void StopCoroutine(string method) { Host.routines.RemoveAll(r => r.owner == this && r.name == method); }
+
+		Coroutine start(IEnumerator routine, string name)
+		{
+			var r = new Host.Routine { owner = this, it = routine, name = name };
 			if (Host.step(r)) Host.routines.Add(r);
 			return new Coroutine();
 		}
@@ -527,7 +538,7 @@ namespace UnityEngine
 	// The stand-in's own entry for whoever plays Unity's part: scenes, the frame loop and what was logged.
 	public static class Host
 	{
-		internal class Routine { public MonoBehaviour owner; public IEnumerator it; public int frame; public double resume_at; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator it; public string name; public int frame; public double resume_at; }
 
 		public const float frame_time = 1f / 60f;
 		internal static double time;

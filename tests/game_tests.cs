@@ -494,6 +494,8 @@ public class game_tests
 		Assert.Equal(0.8f, get<Animation>("soldier")["explode_die"].speed);
 		soldier.damage();
 		Assert.True(get<Animation>("soldier").IsPlaying("explode_die"));
+		soldier.die_with_air_strike();
+		Assert.Null(obj("air_strike_explosion(Clone)"));
 		var para = get<enemy_controller>("paratrooper");
 		Assert.Equal(50f, para.transform.position.y);
 		para.die_with_air_strike();
