@@ -263,8 +263,7 @@ namespace UnityEngine
 		// Only a routine started by name can be stopped by name, as in Unity.
 		public Coroutine StartCoroutine(string method)
 		{
-			var m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			return start((IEnumerator)m.Invoke(this, null), method);
+			return start((IEnumerator)Host.named_method(GetType(), method).Invoke(this, null), method);
 		}
 
 		public void StopCoroutine(string method) { Host.routines.RemoveAll(r => r.owner == this && r.name == method); }
@@ -690,12 +689,17 @@ namespace UnityEngine
 
 		static readonly Dictionary<(Type, string), MethodInfo> named = new Dictionary<(Type, string), MethodInfo>();
 
+		internal static MethodInfo named_method(Type type, string method)
+		{
+			if (!named.TryGetValue((type, method), out MethodInfo m))
+				named[(type, method)] = m = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			return m;
+		}
+
 		internal static void call_named(Behaviour b, string method)
 		{
 			if (!(b is MonoBehaviour)) return;
-			var key = (b.GetType(), method);
-			if (!named.TryGetValue(key, out MethodInfo m))
-				named[key] = m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			var m = named_method(b.GetType(), method);
 			if (m == null) return;
 			try { call(m, b, new object[0]); }
 			catch (Exception e) { log(e.ToString(), true); }
