@@ -54,16 +54,16 @@ public class enemy_movement2 : MonoBehaviour
 		}
 		if (is_normal_moving)
 		{
-			float num = speed * Time.deltaTime;
-			base.transform.position = Vector3.MoveTowards(base.transform.position, target_transform.position, num);
-			base.transform.LookAt(target_transform);
+			float step = speed * Time.deltaTime;
+			transform.position = Vector3.MoveTowards(transform.position, target_transform.position, step);
+			transform.LookAt(target_transform);
 			counter++;
 			// Arrival is only checked every fifth frame, against a 0.2 radius.
 			if (counter >= 5)
 			{
 				counter = 0;
-				float num2 = Vector3.Distance(base.transform.position, target_transform.position);
-				if (num2 <= 0.2f)
+				float distance_is = Vector3.Distance(transform.position, target_transform.position);
+				if (distance_is <= 0.2f)
 				{
 					is_normal_moving = false;
 					play_idle_anim();
@@ -131,7 +131,7 @@ public class enemy_movement2 : MonoBehaviour
 		else if (current_state_name == states[2])
 		{
 			anim_controller.SetBool("being_react", false);
-			base.enabled = false;
+			enabled = false;
 			if (GetComponent<enemy_attacking_1>() != null)
 			{
 				GetComponent<enemy_attacking_1>().enabled = true;
@@ -142,7 +142,7 @@ public class enemy_movement2 : MonoBehaviour
 		{
 			anim_controller.SetFloat("mover_speed", 0.2f);
 			anim_controller.SetBool("being_hit", false);
-			base.enabled = false;
+			enabled = false;
 			if (GetComponent<enemy_attacking_1>() != null)
 			{
 				GetComponent<enemy_attacking_1>().enabled = true;
@@ -171,9 +171,9 @@ public class enemy_movement2 : MonoBehaviour
 	{
 		// switcher walks 0..Length-1 and wraps. Starting from -1 the first target is 0, so with 3
 		// points the order is 0,1,2,0.
-		int num = wandering_class_trans.class_of_trans_array[my_spawn_id_is].trasn.Length;
-		num--;
-		if (switcher == num)
+		int last_pos_number = wandering_class_trans.class_of_trans_array[my_spawn_id_is].trasn.Length;
+		last_pos_number--;
+		if (switcher == last_pos_number)
 		{
 			switcher = 0;
 		}
@@ -247,7 +247,7 @@ public class enemy_movement2 : MonoBehaviour
 			anim_controller.SetFloat("mover_speed", 0.2f);
 			anim_controller.SetBool("running", true);
 			anim_controller.SetBool("being_hit", false);
-			base.enabled = false;
+			enabled = false;
 			if (GetComponent<enemy_attacking_1>() != null)
 			{
 				GetComponent<enemy_attacking_1>().enabled = true;
