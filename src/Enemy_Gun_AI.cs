@@ -136,7 +136,7 @@ public class Enemy_Gun_AI : MonoBehaviour {
 
 		Vector3 pos = bulltPoint.transform.position;
 		Quaternion myrot = bulltPoint.transform.rotation;
-		GameObject rock_going = Instantiate (bulletPrefab, pos, myrot) as GameObject;
+		Instantiate (bulletPrefab, pos, myrot);
 	}
 
 	public void Alert_All() {

@@ -156,28 +156,28 @@ public class IngameGui : MonoBehaviour {
         // as set in the editor.
         if (characterNum == 1) {
 
-            HeroPotrait.GetComponent<Image>().sprite = Hero_Images[0];
-            HeroImage.GetComponent<Image>().sprite = Hero_Images[0];
+            HeroPotrait.sprite = Hero_Images[0];
+            HeroImage.sprite = Hero_Images[0];
             HeroNameText.text = "Peter";
 
         }
         else if (characterNum == 2) {
 
             
-            HeroPotrait.GetComponent<Image>().sprite = Hero_Images[1];
-            HeroImage.GetComponent<Image>().sprite = Hero_Images[1];
+            HeroPotrait.sprite = Hero_Images[1];
+            HeroImage.sprite = Hero_Images[1];
             HeroNameText.text = "John";
         }
         else if (characterNum == 3) {
 
-            HeroPotrait.GetComponent<Image>().sprite = Hero_Images[2];
-            HeroImage.GetComponent<Image>().sprite = Hero_Images[2];
+            HeroPotrait.sprite = Hero_Images[2];
+            HeroImage.sprite = Hero_Images[2];
             HeroNameText.text = "Robert";
         }
         else if (characterNum == 4) {
 
-            HeroPotrait.GetComponent<Image>().sprite = Hero_Images[3];
-            HeroImage.GetComponent<Image>().sprite = Hero_Images[3];
+            HeroPotrait.sprite = Hero_Images[3];
+            HeroImage.sprite = Hero_Images[3];
             HeroNameText.text = "Spidiie";
         }
 
@@ -250,8 +250,7 @@ public class IngameGui : MonoBehaviour {
         if (Magic_Refresh_Content.fillAmount == 0 && !once_Magic) {
             once_Magic = true;
             is_Waiting_For_Magic = false;
-            var tempColor = Magic_Refresh_Content.GetComponent<Image>();
-            tempColor.color = new Color(tempColor.color.r, tempColor.color.g, tempColor.color.b, 0.0f);
+            Magic_Refresh_Content.color = new Color(Magic_Refresh_Content.color.r, Magic_Refresh_Content.color.g, Magic_Refresh_Content.color.b, 0.0f);
             Magic_Refresh_Content.raycastTarget = false;
 
             magic_Time_Remain.text = string.Empty;
@@ -262,8 +261,7 @@ public class IngameGui : MonoBehaviour {
 
             once_Hurricane = true;
             is_Waiting_For_Hurricane = false;
-            var tempColor = Hurricane_Refresh_Content.GetComponent<Image>();
-            tempColor.color = new Color(tempColor.color.r, tempColor.color.g, tempColor.color.b, 0.0f);
+            Hurricane_Refresh_Content.color = new Color(Hurricane_Refresh_Content.color.r, Hurricane_Refresh_Content.color.g, Hurricane_Refresh_Content.color.b, 0.0f);
             Hurricane_Refresh_Content.raycastTarget = false;
 
             
@@ -757,20 +755,20 @@ public class IngameGui : MonoBehaviour {
 
         // Level n shows Boss_Images[n-1]. Levels outside 1–5 keep the current portrait.
         if (Episode_Num == 1) {
-            BossPotrait.GetComponent<Image>().sprite = Boss_Images[0];
+            BossPotrait.sprite = Boss_Images[0];
 
         }
         else if (Episode_Num == 2) {
-            BossPotrait.GetComponent<Image>().sprite = Boss_Images[1];
+            BossPotrait.sprite = Boss_Images[1];
         }
         else if (Episode_Num == 3) {
-            BossPotrait.GetComponent<Image>().sprite = Boss_Images[2];
+            BossPotrait.sprite = Boss_Images[2];
         }
         else if (Episode_Num == 4) {
-            BossPotrait.GetComponent<Image>().sprite = Boss_Images[3];
+            BossPotrait.sprite = Boss_Images[3];
         }
         else if (Episode_Num == 5) {
-            BossPotrait.GetComponent<Image>().sprite = Boss_Images[4];
+            BossPotrait.sprite = Boss_Images[4];
         }
 
     }
@@ -788,8 +786,7 @@ public class IngameGui : MonoBehaviour {
 
         once_Magic = false;
         is_Waiting_For_Magic = true;
-        var tempColor = Magic_Refresh_Content.GetComponent<Image>();
-        tempColor.color = new Color(tempColor.color.r, tempColor.color.g, tempColor.color.b, 0.5f);
+        Magic_Refresh_Content.color = new Color(Magic_Refresh_Content.color.r, Magic_Refresh_Content.color.g, Magic_Refresh_Content.color.b, 0.5f);
 
     }
 
@@ -802,8 +799,7 @@ public class IngameGui : MonoBehaviour {
 
         once_Hurricane = false;
         is_Waiting_For_Hurricane = true;
-        var tempColor = Hurricane_Refresh_Content.GetComponent<Image>();
-        tempColor.color = new Color(tempColor.color.r, tempColor.color.g, tempColor.color.b, 0.5f);
+        Hurricane_Refresh_Content.color = new Color(Hurricane_Refresh_Content.color.r, Hurricane_Refresh_Content.color.g, Hurricane_Refresh_Content.color.b, 0.5f);
 
 
     }

@@ -87,7 +87,7 @@ public class Player_TopDownMode : MonoBehaviour {
                 transform.LookAt(pathFollower.transform);
                 // This overwrites the LookAt rotation, so the hero ends up facing the same way as
                 // the path follower.
-                transform.eulerAngles = new Vector3(pathFollower.transform.eulerAngles.x, pathFollower.transform.eulerAngles.y, pathFollower.transform.eulerAngles.z);
+                transform.eulerAngles = pathFollower.transform.eulerAngles;
 
                 transform.position = Vector3.MoveTowards(transform.position, pathFollower.transform.position, running_Speed * Time.deltaTime);
 

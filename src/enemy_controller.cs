@@ -163,7 +163,7 @@ public class enemy_controller : MonoBehaviour {
 				if (health_value <= 0) {
 					is_dead = true;
 					// The explosion death clip plays at 0.8 speed.
-					anim.GetComponent<Animation>()[animations[6]].speed = 0.8f;
+					anim[animations[6]].speed = 0.8f;
 					anim.CrossFade (animations [6], 0.01f);
 					current_animation = animations [6];
 				}

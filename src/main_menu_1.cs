@@ -68,31 +68,31 @@ public class main_menu_1 : MonoBehaviour
     void Start()
     {
 
-        if ((!PlayerPrefs.HasKey("air_strike_count")))
+        if (!PlayerPrefs.HasKey("air_strike_count"))
         {
             PlayerPrefs.SetInt("air_strike_count", 3);
         }
-        if ((!PlayerPrefs.HasKey("medic_pack_count")))
+        if (!PlayerPrefs.HasKey("medic_pack_count"))
         {
             PlayerPrefs.SetInt("medic_pack_count", 1);
         }
-        if ((!PlayerPrefs.HasKey("total_coins")))
+        if (!PlayerPrefs.HasKey("total_coins"))
         {
             // New players start with 150 coins.
             PlayerPrefs.SetInt("total_coins", 150);
         }
-        if ((!PlayerPrefs.HasKey("yes_no_rate_us")))
+        if (!PlayerPrefs.HasKey("yes_no_rate_us"))
         {
             // 1 means the rate popup is still offered on exit; see exit for the other values.
             PlayerPrefs.SetInt("yes_no_rate_us", 1);
         }
 
-        if ((!PlayerPrefs.HasKey("first_time_vid")))
+        if (!PlayerPrefs.HasKey("first_time_vid"))
         {
             PlayerPrefs.SetInt("first_time_vid", 1);
         }
 
-        if ((!PlayerPrefs.HasKey("first_time_Info")))
+        if (!PlayerPrefs.HasKey("first_time_Info"))
         {
             PlayerPrefs.SetInt("first_time_Info", 1);
         }
@@ -201,9 +201,9 @@ public class main_menu_1 : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if ((Splash_Screen.GetComponent<Image>().color.a <= 0.2f))
+        if (Splash_Screen.GetComponent<Image>().color.a <= 0.2f)
         {
-            if ((!is_Splash))
+            if (!is_Splash)
             {
                 Splash_Screen.SetActive(false);
                 is_Splash = true;
@@ -235,14 +235,14 @@ public class main_menu_1 : MonoBehaviour
     /// </summary>
     public void exit()
     {
-        if ((PlayerPrefs.GetInt("rate_us_pressed") == 1))
+        if (PlayerPrefs.GetInt("rate_us_pressed") == 1)
             share_panel.SetActive(true);
-        else if ((!once && PlayerPrefs.GetInt("yes_no_rate_us") == -1))
+        else if (!once && PlayerPrefs.GetInt("yes_no_rate_us") == -1)
         {
             want_to_rate.SetActive(true);
             once = true;
         }
-        else if ((PlayerPrefs.GetInt("yes_no_rate_us") == 1))
+        else if (PlayerPrefs.GetInt("yes_no_rate_us") == 1)
         {
             show_pop_up();
         }

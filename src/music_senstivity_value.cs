@@ -17,7 +17,7 @@ public class music_senstivity_value : MonoBehaviour {
 
 	public void on_slider_change() {
 
-		float temp_value = sen_slider.value * 1.0f;
+		float temp_value = sen_slider.value;
 		// The stored volume always lies in 0..1.
 		temp_value = Mathf.Clamp (temp_value, 0.0f, 1.0f);
 		PlayerPrefs.SetFloat ("music_value", temp_value);
@@ -34,7 +34,6 @@ public class music_senstivity_value : MonoBehaviour {
 		} else {
 
 			value = PlayerPrefs.GetFloat ("music_value");
-			value = value/1.0f;
 		}
 		sen_slider.value = value;
 		// Pushes the value to the slider and to GameManager.music_volume together.

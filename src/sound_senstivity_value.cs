@@ -16,7 +16,7 @@ public class sound_senstivity_value : MonoBehaviour
 
 	public void on_slider_change()
 	{
-		float sen_value_1 =sen_slider.value * 1f;
+		float sen_value_1 =sen_slider.value;
 		// Clamping keeps the stored volume within 0 to 1, whatever range the slider is set to.
 		sen_value_1 = Mathf.Clamp(sen_value_1,0f,1f);
 		PlayerPrefs.SetFloat("sound_value",sen_value_1);
@@ -36,7 +36,6 @@ public class sound_senstivity_value : MonoBehaviour
 		else
 		{
 			sen_value = PlayerPrefs.GetFloat("sound_value");
-			sen_value /= 1f;
 		}
 		sen_slider.value = sen_value;
 		GameManager.sound_volume =  sen_value;
