@@ -59,14 +59,14 @@ public class Enemy_Gun_AI : MonoBehaviour {
 			// The last entry is the shooting spot; the patrol never selects it.
 			Transform dest2 = Moving_Positions [Moving_Positions.Length - 1];
 
-			transform.LookAt (dest2.transform);
+			transform.LookAt (dest2);
 			// The extra -90 degree turn after LookAt is applied to every facing in this class.
 			transform.Rotate (0, -90, 0);
 
 			transform.position = Vector3.MoveTowards (transform.position,
-				dest2.transform.position , 2.2f * Time.deltaTime);
+				dest2.position , 2.2f * Time.deltaTime);
 
-			float distance = Vector3.Distance (dest2.transform.position , transform.position);
+			float distance = Vector3.Distance (dest2.position , transform.position);
 			if (distance <= 0.2f) {
 				Start_Shooting ();
 				AlertEmAll = false;
@@ -134,9 +134,7 @@ public class Enemy_Gun_AI : MonoBehaviour {
 
 	public void Shoot() {
 
-		Vector3 pos = bulltPoint.transform.position;
-		Quaternion myrot = bulltPoint.transform.rotation;
-		Instantiate (bulletPrefab, pos, myrot);
+		Instantiate (bulletPrefab, bulltPoint.transform.position, bulltPoint.transform.rotation);
 	}
 
 	public void Alert_All() {

@@ -388,8 +388,7 @@ public class IngameGui : MonoBehaviour {
         // Re-read so that coins spent or earned since Start are not overwritten.
         total_coins = PlayerPrefs.GetInt("total_coins");
         enemies_killed = GameManager.total_enemies_killed;
-        float end_time = time_remain;//time remain
-        float y = end_time / 10f;
+        float y = time_remain / 10f;
 
         int bonus_coins = 0;
 
@@ -445,8 +444,7 @@ public class IngameGui : MonoBehaviour {
             SetNumbersforCoin(level_coins);
 
             // Shown as mm:ss, so 125 seconds appears as "02:05".
-            string diplay_Time = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(time_remain / 60), Mathf.FloorToInt(time_remain) % 60);
-            game_end_total_time.text = diplay_Time;
+            game_end_total_time.text = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(time_remain / 60), Mathf.FloorToInt(time_remain) % 60);
             SetNumbers(enemies_killed);
         }
         else {
@@ -539,8 +537,7 @@ public class IngameGui : MonoBehaviour {
         if (game_ended_bool == true) {
             return;
         }
-        string temp = Mathf.Floor(time_remain / 60).ToString("00") + ":" + Mathf.Floor(time_remain % 60).ToString("00");
-        time_remain_text.text = temp;
+        time_remain_text.text = Mathf.Floor(time_remain / 60).ToString("00") + ":" + Mathf.Floor(time_remain % 60).ToString("00");
         time_taken_to_com_level = time_remain;
     }
 

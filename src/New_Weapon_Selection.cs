@@ -129,8 +129,7 @@ public class New_Weapon_Selection : MonoBehaviour {
 
 
 
-		int value =  PlayerPrefs.GetInt ("total_coins", 0);
-		total_coins_text.text = value.ToString ();
+		total_coins_text.text = PlayerPrefs.GetInt ("total_coins", 0).ToString ();
 
 	}
 

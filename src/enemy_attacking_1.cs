@@ -118,8 +118,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 						transform.LookAt(player_transform.position);
 
 						anim_controller.speed = 0.7f;
-						GameObject temp = Instantiate(bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
-						enemy_bullet_mover mover_is = temp.GetComponent<enemy_bullet_mover>();
+						enemy_bullet_mover mover_is = Instantiate(bullet_prefab, bullet_fire_pos.position, Quaternion.identity).GetComponent<enemy_bullet_mover>();
 
 						StartCoroutine(flash_the_muzzel());
 

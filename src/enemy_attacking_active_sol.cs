@@ -78,8 +78,7 @@ public class enemy_attacking_active_sol : MonoBehaviour {
 					wait_for_anim_start = false;
 					if (anim_controller.GetCurrentAnimatorStateInfo (0).IsName (states [0])) {
 						transform.LookAt (player_transform.position);
-						GameObject temp = Instantiate (bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
-						enemy_bullet_mover mover_is = temp.GetComponent<enemy_bullet_mover> ();
+						enemy_bullet_mover mover_is = Instantiate (bullet_prefab, bullet_fire_pos.position, Quaternion.identity).GetComponent<enemy_bullet_mover> ();
 
 						// x uses the int Random.Range, giving -2..1. y uses the float version,
 						// giving -1.5..0.5.

@@ -153,8 +153,7 @@ public class enemy_movement2 : MonoBehaviour
 
 	public void play_idle_anim()
 	{
-		int value = Random.Range(0, 3);
-		anim_controller.SetFloat("rand_idle", value);
+		anim_controller.SetFloat("rand_idle", Random.Range(0, 3));
 		anim_controller.SetFloat("mover_speed", 0.1f);
 		waiting_end_state = true;
 		wait_for_anim_start = true;

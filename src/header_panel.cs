@@ -27,8 +27,7 @@ public class header_panel : MonoBehaviour
         player_rank.text = PlayerPrefs.GetInt("current_rank").ToString();
 
         // A missing key reads as 0, which leaves the bar empty.
-        float per = PlayerPrefs.GetFloat("percentage");
-        rank_bar.fillAmount = per;
+        rank_bar.fillAmount = PlayerPrefs.GetFloat("percentage");
 
         if (GameObject.FindGameObjectWithTag("ads_obj") != null)
         {

@@ -91,8 +91,7 @@ public class nec_selection : MonoBehaviour {
     /// </summary>
     public void show_total_coins()
     {
-        int temp_last_shop_coins = PlayerPrefs.GetInt("total_coins", 0);
-        total_coins_text.text = (temp_last_shop_coins).ToString();
+        total_coins_text.text = PlayerPrefs.GetInt("total_coins", 0).ToString();
 
     }
 
@@ -298,7 +297,6 @@ public class nec_selection : MonoBehaviour {
 
 	public void recived_btn_ok()
 	{
-		int temp1 = PlayerPrefs.GetInt ("total_coins");
 		recieved_coins.SetActive (false);
 	}
 

@@ -65,10 +65,9 @@ public class store_selection : MonoBehaviour {
 	bool is_game_play = false;
 	public void play_btn_pressed(){
 		if (is_game_play) {
-		bool game_ended = GameManager.is_game_ended;
 			// After the game ends, leave through loading; otherwise return to prev_panel, which
 			// must be set first.
-			if (game_ended) {
+			if (GameManager.is_game_ended) {
 					gameObject.SetActive (false);
 					loading_panel.SetActive (true);
 					loading_panel.SendMessage ("start_loading_loaded");
