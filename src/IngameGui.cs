@@ -333,7 +333,7 @@ public class IngameGui : MonoBehaviour {
         loading_panel.SetActive(true);
         // These static flags are read by the main menu after the scene change.
         main_menu_1.coming_from_inner_scene = true;
-        main_menu_1.dummy = true;
+        main_menu_1.skip_splash = true;
         loading_panel.SendMessage("start_loading", "main_menu");
         // Time.timeScale persists across scene loads, so it must be restored here or the menu
         // would open frozen.
@@ -347,7 +347,7 @@ public class IngameGui : MonoBehaviour {
         if (level_no == 22)
         {
             loading_panel.SetActive(true);
-            main_menu_1.dummy = true;
+            main_menu_1.skip_splash = true;
             loading_panel.SendMessage("start_loading", "main_menu");
         }
         
@@ -491,16 +491,16 @@ public class IngameGui : MonoBehaviour {
     }
 
 
-    public void yes_or_no(int temp) {
+    public void yes_or_no(int answer) {
 
-        if (temp == 1) {
+        if (answer == 1) {
             want_to_rate.SetActive(false);
 
             PlayerPrefs.SetInt("yes_no_rate_us", 1);
 
             check_is_heyzap_avail();
         }
-        else if (temp == 0) {
+        else if (answer == 0) {
             want_to_rate.SetActive(false);
 
             PlayerPrefs.SetInt("yes_no_rate_us", 0);
@@ -543,9 +543,9 @@ public class IngameGui : MonoBehaviour {
 
 
     public void reward_video_add_coins() {
-        int temp = PlayerPrefs.GetInt("total_coins");
-        temp = temp + level_coins;
-        PlayerPrefs.SetInt("total_coins", temp);
+        int saved_coins = PlayerPrefs.GetInt("total_coins");
+        saved_coins = saved_coins + level_coins;
+        PlayerPrefs.SetInt("total_coins", saved_coins);
         doubled_panel.SetActive(true);
         // The stored total is credited with the current level_coins first, and then the shown
         // amount is doubled. A second call would therefore credit the already doubled amount.
@@ -562,9 +562,9 @@ public class IngameGui : MonoBehaviour {
     }
 
     public void share_add_coins() {
-        int temp = PlayerPrefs.GetInt("total_coins");
-        temp = temp + 100;
-        PlayerPrefs.SetInt("total_coins", temp);
+        int saved_coins = PlayerPrefs.GetInt("total_coins");
+        saved_coins = saved_coins + 100;
+        PlayerPrefs.SetInt("total_coins", saved_coins);
 
         // The result coins label shows the whole balance here, not the level reward.
         total_coins = total_coins + 100;
@@ -635,24 +635,24 @@ public class IngameGui : MonoBehaviour {
 
 
     public void hide_joystick() {
-        var temp1 = touch_joystick.GetComponent<Image>();
-        temp1.raycastTarget = false;
-        temp1.color = new Color(temp1.color.r, temp1.color.g, temp1.color.b, 0.0f);
+        var joystick_image = touch_joystick.GetComponent<Image>();
+        joystick_image.raycastTarget = false;
+        joystick_image.color = new Color(joystick_image.color.r, joystick_image.color.g, joystick_image.color.b, 0.0f);
 
-        var temp2 = handle_of_joystick.GetComponent<Image>();
-        temp2.raycastTarget = false;
-        temp2.color = new Color(temp2.color.r, temp2.color.g, temp2.color.b, 0.0f);
+        var handle_image = handle_of_joystick.GetComponent<Image>();
+        handle_image.raycastTarget = false;
+        handle_image.color = new Color(handle_image.color.r, handle_image.color.g, handle_image.color.b, 0.0f);
 
     }
 
     public void show_joystick() {
-        var temp1 = touch_joystick.GetComponent<Image>();
-        temp1.raycastTarget = true;
-        temp1.color = new Color(temp1.color.r, temp1.color.g, temp1.color.b, 1.0f);
+        var joystick_image = touch_joystick.GetComponent<Image>();
+        joystick_image.raycastTarget = true;
+        joystick_image.color = new Color(joystick_image.color.r, joystick_image.color.g, joystick_image.color.b, 1.0f);
 
-        var temp2 = handle_of_joystick.GetComponent<Image>();
-        temp2.raycastTarget = true;
-        temp2.color = new Color(temp2.color.r, temp2.color.g, temp2.color.b, 1.0f);
+        var handle_image = handle_of_joystick.GetComponent<Image>();
+        handle_image.raycastTarget = true;
+        handle_image.color = new Color(handle_image.color.r, handle_image.color.g, handle_image.color.b, 1.0f);
 
     }
 

@@ -164,9 +164,9 @@ public class Player_TopDownMode : MonoBehaviour {
 
     public void Deactive_All_Paths()
     {
-        foreach (Transform childNum in playerRunPaths_GO.transform)
+        foreach (Transform runPath in playerRunPaths_GO.transform)
         {
-            childNum.gameObject.SetActive(false);
+            runPath.gameObject.SetActive(false);
         }
     }
 

@@ -59,7 +59,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 	Vector3 temp_pos;
 
 	int pos_int_count;
-	int temp;
+	int shooting_frames;
 
 	bool wait;
 
@@ -91,17 +91,18 @@ public class enemy_attacking_1 : MonoBehaviour {
 		if (waiting_end_state) {
 			if (wait_for_anim_start) {
 				if (anim_controller.GetCurrentAnimatorStateInfo(0).IsName(current_state_name)) {
-					// temp counts the frames spent in the shooting state. With max 5 it climbs 0
-					// to 6, and on the next frame it resets and hands over to check_end_state.
-					if (temp <= max_shooting_allowed) {
-						temp++;
+					// shooting_frames counts the frames spent in the shooting state. With max 5 it
+					// climbs 0 to 6, and on the next frame it resets and hands over to
+					// check_end_state.
+					if (shooting_frames <= max_shooting_allowed) {
+						shooting_frames++;
 					} else {
 						// The int Random.Range excludes its upper bound. With max 5 the offset is
 						// -5..4 on x and y.
 						temp_pos = new Vector3(cam_transform.position.x + Random.Range(-max_shooting_allowed, max_shooting_allowed),
 							cam_transform.position.y + Random.Range(-max_shooting_allowed, max_shooting_allowed), cam_transform.position.z);
 						wait_for_anim_start = false;
-						temp = 0;
+						shooting_frames = 0;
 					}
 
 					// pos_bool is only ever cleared, so this first aim point is picked once per

@@ -156,9 +156,9 @@ public class main_menu_1 : MonoBehaviour
         else
         {
             Debug.Log("COMING FROMM OTHER SCENE......ELSE");
-            // The splash is shown only when dummy is false, but its animator coroutine is started
-            // either way.
-            if (!dummy)
+            // The splash is shown only when skip_splash is false, but its animator coroutine is
+            // started either way.
+            if (!skip_splash)
             {
                 Splash_Screen.SetActive(true);
                 main_menu_panel.SetActive(true);
@@ -254,15 +254,15 @@ public class main_menu_1 : MonoBehaviour
     /// 1 keeps the rate prompt enabled and shows it; 0 records the refusal and quits; any other
     /// value leaves the panel open.
     /// </summary>
-    public void yes_or_no(int temp)
+    public void yes_or_no(int answer)
     {
-        if (temp == 1)
+        if (answer == 1)
         {
             want_to_rate.SetActive(false);
             PlayerPrefs.SetInt("yes_no_rate_us", 1);
             show_pop_up();
         }
-        else if (temp == 0)
+        else if (answer == 0)
         {
             want_to_rate.SetActive(false);
             PlayerPrefs.SetInt("yes_no_rate_us", 0);
@@ -318,54 +318,54 @@ public class main_menu_1 : MonoBehaviour
     /// </summary>
     public void music_clicked_plus(Image music_image)
     {
-        float temp = PlayerPrefs.GetFloat("music_value");
-        if (temp < 1)
+        float volume = PlayerPrefs.GetFloat("music_value");
+        if (volume < 1)
         {
-            temp = Mathf.Clamp(temp + 0.2f, 0f, 1f);
-            music_image.fillAmount = temp;
-            PlayerPrefs.SetFloat("music_value", temp);
+            volume = Mathf.Clamp(volume + 0.2f, 0f, 1f);
+            music_image.fillAmount = volume;
+            PlayerPrefs.SetFloat("music_value", volume);
         }
 
-        GameManager.music_volume = temp;
+        GameManager.music_volume = volume;
     }
 
     public void music_clicked_min(Image music_image)
     {
-        float temp = PlayerPrefs.GetFloat("music_value");
-        if (temp > 0)
+        float volume = PlayerPrefs.GetFloat("music_value");
+        if (volume > 0)
         {
-            temp = Mathf.Clamp(temp - 0.2f, 0f, 1f);
-            music_image.fillAmount = temp;
-            PlayerPrefs.SetFloat("music_value", temp);
+            volume = Mathf.Clamp(volume - 0.2f, 0f, 1f);
+            music_image.fillAmount = volume;
+            PlayerPrefs.SetFloat("music_value", volume);
         }
 
-        GameManager.music_volume = temp;
+        GameManager.music_volume = volume;
     }
 
     public void sound_clicked_plus(Image sound_image)
     {
-        float temp = PlayerPrefs.GetFloat("sound_value");
-        if (temp < 1)
+        float volume = PlayerPrefs.GetFloat("sound_value");
+        if (volume < 1)
         {
-            temp = Mathf.Clamp(temp + 0.2f, 0f, 1f);
-            sound_image.fillAmount = temp;
-            PlayerPrefs.SetFloat("sound_value", temp);
+            volume = Mathf.Clamp(volume + 0.2f, 0f, 1f);
+            sound_image.fillAmount = volume;
+            PlayerPrefs.SetFloat("sound_value", volume);
         }
 
-        GameManager.sound_volume = temp;
+        GameManager.sound_volume = volume;
     }
 
     public void sound_clicked_min(Image sound_image)
     {
-        float temp = PlayerPrefs.GetFloat("sound_value");
-        if (temp > 0)
+        float volume = PlayerPrefs.GetFloat("sound_value");
+        if (volume > 0)
         {
-            temp = Mathf.Clamp(temp - 0.2f, 0f, 1f);
-            sound_image.fillAmount = temp;
-            PlayerPrefs.SetFloat("sound_value", temp);
+            volume = Mathf.Clamp(volume - 0.2f, 0f, 1f);
+            sound_image.fillAmount = volume;
+            PlayerPrefs.SetFloat("sound_value", volume);
         }
 
-        GameManager.sound_volume = temp;
+        GameManager.sound_volume = volume;
     }
 
     /// <summary>
@@ -595,7 +595,7 @@ public class main_menu_1 : MonoBehaviour
     }
 
 
-    public static bool dummy = false;
+    public static bool skip_splash = false;
     public void purchased_complete_unlock_episode()
     {
         unlockAllEpisodes.SetActive(false);

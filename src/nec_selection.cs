@@ -289,9 +289,9 @@ public class nec_selection : MonoBehaviour {
 		PlayerPrefs.SetInt ("rate_us_in_app", 1);
         rate_us_in_app_image.GetComponent<Image>().sprite = not_available_rate_us;
 		recieved_coins.SetActive (true);
-		int temp1 = PlayerPrefs.GetInt ("total_coins");
-		temp1 = temp1 + 500;
-		PlayerPrefs.SetInt("total_coins", temp1);
+		int saved_coins = PlayerPrefs.GetInt ("total_coins");
+		saved_coins = saved_coins + 500;
+		PlayerPrefs.SetInt("total_coins", saved_coins);
 		canvas.SendMessage ("update_coins");
 	}
 

@@ -83,10 +83,10 @@ public class store_selection : MonoBehaviour {
 		}
 
 
-    public void buy_medic_pack(int dummy)
+    public void buy_medic_pack(int pack_index)
     {
         btnBuyMedic.SetActive(true);
-        buyMedic = dummy;
+        buyMedic = pack_index;
     }
 
     public void btnBuyMedicSpec()
@@ -113,8 +113,8 @@ public class store_selection : MonoBehaviour {
         }
     }
 
-	public void buy_air_strike_pack(int dummy){
-        buyAirstrike = dummy;
+	public void buy_air_strike_pack(int pack_index){
+        buyAirstrike = pack_index;
         btnBuyAirStrike.SetActive(true);
     }
 
@@ -141,8 +141,8 @@ public class store_selection : MonoBehaviour {
         }
     }
 	
-	public void buy_rocket_pack(int dummy){
-        buyRocket = dummy;
+	public void buy_rocket_pack(int pack_index){
+        buyRocket = pack_index;
         btnBuyRocket.SetActive(true);
 	}
 
@@ -269,8 +269,8 @@ public class store_selection : MonoBehaviour {
 	public void show_values_function(){
 			// Redraws every show_values display after a purchase.
 			show_values[] values_in_scene = (show_values[])	FindObjectsOfType (typeof(show_values));
-		foreach (show_values today in values_in_scene) {
-			today.show();
+		foreach (show_values display in values_in_scene) {
+			display.show();
 			}
 	}
 }

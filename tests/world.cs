@@ -21,7 +21,7 @@ public static class world
 		Host.reset();
 		Random.InitState(1);
 		main_menu_1.coming_from_inner_scene = false;
-		main_menu_1.dummy = false;
+		main_menu_1.skip_splash = false;
 		IngameGui.home_Btn = false;
 		IngameGui.rate_us_iterator = 1;
 		game_data.Instance.level_no = game_data.Instance.get_level_no();
