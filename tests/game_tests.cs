@@ -1,4 +1,4 @@
-// One test a job of the gameplay scene (G1..G28), through the scene as example/ builds it.
+// What the gameplay scene does, one test each, through the scene as example/ builds it.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -16,7 +16,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G1_hud_shows_the_hero_picked_on_the_menu_and_item_counts()
+	public void hud_shows_the_hero_picked_on_the_menu_and_item_counts()
 	{
 		start("main_menu");
 		menu.fighter_btn_pressed();
@@ -34,7 +34,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G2_pause_and_help_stop_time()
+	public void pause_and_help_stop_time()
 	{
 		play_level();
 		gui.game_pause();
@@ -51,7 +51,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G3_win_pays_coins_unlocks_ranks_and_counts_up()
+	public void win_pays_coins_unlocks_ranks_and_counts_up()
 	{
 		play_level(("total_coins", 100), ("rank_value", 6), ("current_rank", 1));
 		GameManager.total_enemies_killed = 5;
@@ -74,7 +74,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G4_loss_shows_the_fail_panel_and_its_store()
+	public void loss_shows_the_fail_panel_and_its_store()
 	{
 		play_level();
 		var first = gui;
@@ -99,7 +99,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G5_paid_life_is_offered_when_health_runs_out()
+	public void paid_life_is_offered_when_health_runs_out()
 	{
 		play_level(("total_coins", 6000));
 		hit_player(19);
@@ -116,7 +116,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G6_cooldowns_count_down_and_slow_time()
+	public void cooldowns_count_down_and_slow_time()
 	{
 		play_level();
 		gui.Refresh_Magic();
@@ -135,7 +135,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G7_air_strike_spends_one_and_kills_the_enemies()
+	public void air_strike_spends_one_and_kills_the_enemies()
 	{
 		play_level(("air_strike_count", 3));
 		gui.air_strike_pressed();
@@ -149,7 +149,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G8_medic_kit_restores_health()
+	public void medic_kit_restores_health()
 	{
 		play_level(("medic_pack_count", 1));
 		combat.health = 40;
@@ -162,7 +162,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G9_next_restart_and_home_load_their_scenes()
+	public void next_restart_and_home_load_their_scenes()
 	{
 		play_level();
 		gui.next_btn_pressed();
@@ -186,7 +186,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G10_after_a_win_the_rate_panel_then_the_share_panel()
+	public void after_a_win_the_rate_panel_then_the_share_panel()
 	{
 		play_level();
 		gui.success_effect_completed();
@@ -216,7 +216,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G11_reward_video_doubles_the_level_coins()
+	public void reward_video_doubles_the_level_coins()
 	{
 		play_level(("total_coins", 100));
 		GameManager.total_enemies_killed = 5;
@@ -230,7 +230,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G12_reload_refills_the_clip()
+	public void reload_refills_the_clip()
 	{
 		play_level();
 		gui.display_bullets(7);
@@ -240,7 +240,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G13_boss_portrait_follows_the_level()
+	public void boss_portrait_follows_the_level()
 	{
 		play_level();
 		game_data.Instance.level_no = 1;
@@ -249,7 +249,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G14_clock_runs_from_zero_until_the_end()
+	public void clock_runs_from_zero_until_the_end()
 	{
 		play_level();
 		Host.run(59.6f);
@@ -262,7 +262,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G15_rockets_keep_the_smaller_count_and_values_refresh()
+	public void rockets_keep_the_smaller_count_and_values_refresh()
 	{
 		play_level(("saved_missiles", 5));
 		gui.rocket_remaining = 3;
@@ -277,7 +277,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G16_hud_toggles()
+	public void hud_toggles()
 	{
 		play_level();
 		gui.make_btns_off();
@@ -298,7 +298,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G17_in_game_store_pauses_and_updates_the_hud()
+	public void in_game_store_pauses_and_updates_the_hud()
 	{
 		play_level(("total_coins", 200), ("air_strike_count", 0));
 		gui.air_strike_pressed();
@@ -324,7 +324,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G18_top_down_run_and_back()
+	public void top_down_run_and_back()
 	{
 		play_level();
 		var player = obj("Player");
@@ -349,7 +349,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G19_weapon_equip_carries_the_saved_weapon()
+	public void weapon_equip_carries_the_saved_weapon()
 	{
 		play_level(("ist_weapon_no", 3));
 		Assert.True(shown("carried_weapon_3"));
@@ -362,7 +362,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G20_gunman_patrols_then_all_gunmen_run_and_shoot()
+	public void gunman_patrols_then_all_gunmen_run_and_shoot()
 	{
 		play_level();
 		var gunman = obj("gunman_0");
@@ -397,7 +397,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G21_cover_shooter_runs_shoots_and_crouches()
+	public void cover_shooter_runs_shoots_and_crouches()
 	{
 		var shooter = take_cover();
 		var a = model("wanderer_model");
@@ -442,7 +442,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G22_active_soldier_fires_once_a_shooting_state()
+	public void active_soldier_fires_once_a_shooting_state()
 	{
 		play_level();
 		Assert.Null(obj("active_soldier").transform.parent);
@@ -463,7 +463,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G23_enemy_bullet_flies_to_its_target_and_hurts_the_player()
+	public void enemy_bullet_flies_to_its_target_and_hurts_the_player()
 	{
 		play_level();
 		var prefab = get<Enemy_Gun_AI>("gunman_0").bulletPrefab;
@@ -481,7 +481,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G24_legacy_soldier_takes_damage_and_dies()
+	public void legacy_soldier_takes_damage_and_dies()
 	{
 		play_level();
 		var soldier = get<enemy_controller>("soldier");
@@ -506,7 +506,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G25_soldier_health_bleeds_reacts_and_dies()
+	public void soldier_health_bleeds_reacts_and_dies()
 	{
 		play_level();
 		var damage = get<enemy_damage>("wanderer");
@@ -528,7 +528,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G25_air_strike_and_golden_shot_on_a_soldier()
+	public void air_strike_and_golden_shot_on_a_soldier()
 	{
 		var shooter = take_cover();
 		var damage = get<enemy_damage>("wanderer");
@@ -543,7 +543,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G26_wanderer_walks_its_points_then_attacks()
+	public void wanderer_walks_its_points_then_attacks()
 	{
 		play_level();
 		var a = model("wanderer_model");
@@ -563,7 +563,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G27_encounter_fades_slows_and_sets_the_enemy_shooting()
+	public void encounter_fades_slows_and_sets_the_enemy_shooting()
 	{
 		play_level();
 		Host.frame();
@@ -584,7 +584,7 @@ public class game_tests
 	}
 
 	[Fact]
-	public void G28_grenade_kills_the_enemies_near_it()
+	public void grenade_kills_the_enemies_near_it()
 	{
 		play_level();
 		obj("gunman_1").transform.position = new Vector3(700, 0, 0);

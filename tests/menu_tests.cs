@@ -1,4 +1,4 @@
-// One test a job of the main menu scene (M1..M21), through the scene as example/ builds it.
+// What the main menu scene does, one test each, through the scene as example/ builds it.
 using UnityEngine;
 using Xunit;
 using static world;
@@ -11,7 +11,7 @@ public class menu_tests
 	ads_billing billing { get { return get<ads_billing>("ads_obj"); } }
 
 	[Fact]
-	public void M1_first_launch_seeds_and_shows_the_splash()
+	public void first_launch_seeds_and_shows_the_splash()
 	{
 		start("main_menu", ("percentage", 0.25f));
 		Assert.Equal(new[] { 3, 1, 150, 1, 1 }, new[] { pref("air_strike_count"), pref("medic_pack_count"), pref("total_coins"), pref("yes_no_rate_us"), pref("first_time_vid") });
@@ -26,7 +26,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M2_back_from_a_level_opens_level_selection_where_a_pick_loads_at_once()
+	public void back_from_a_level_opens_level_selection_where_a_pick_loads_at_once()
 	{
 		start("main_menu");
 		main_menu_1.coming_from_inner_scene = true;
@@ -47,7 +47,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M3_play_loads_the_gameplay_scene_with_the_chosen_level()
+	public void play_loads_the_gameplay_scene_with_the_chosen_level()
 	{
 		start("main_menu");
 		menu.level_btn_pressed(2);
@@ -59,7 +59,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M4_level_selection_picks_a_level_and_returns()
+	public void level_selection_picks_a_level_and_returns()
 	{
 		start("main_menu");
 		menu.League_Btn_Pressed();
@@ -76,7 +76,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M5_volume_buttons_step_by_a_fifth()
+	public void volume_buttons_step_by_a_fifth()
 	{
 		start("main_menu");
 		menu.music_clicked_plus(image("music_fill"));
@@ -89,7 +89,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M6_volume_sliders_store_the_clamped_value()
+	public void volume_sliders_store_the_clamped_value()
 	{
 		start("main_menu");
 		obj("setting_menu_panel").SetActive(true);
@@ -106,7 +106,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M7_mute_toggles_flip_the_setting_and_the_sprite()
+	public void mute_toggles_flip_the_setting_and_the_sprite()
 	{
 		start("main_menu");
 		get<header_panel>("header").setting_btn_pressed();
@@ -122,7 +122,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M8_settings_open_and_close()
+	public void settings_open_and_close()
 	{
 		start("main_menu");
 		get<header_panel>("header").setting_btn_pressed();
@@ -134,7 +134,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M9_links_open_their_pages()
+	public void links_open_their_pages()
 	{
 		start("main_menu");
 		menu.rate_us_main_menu();
@@ -147,7 +147,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M10_exit_asks_for_a_rating_before_quitting()
+	public void exit_asks_for_a_rating_before_quitting()
 	{
 		start("main_menu");
 		menu.exit();
@@ -161,7 +161,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M11_share_opens_the_share_sheet()
+	public void share_opens_the_share_sheet()
 	{
 		start("main_menu");
 		menu.simple_share();
@@ -170,7 +170,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M12_weapon_selection_shows_cycles_and_saves()
+	public void weapon_selection_shows_cycles_and_saves()
 	{
 		start("main_menu", ("ist_weapon_no", 2));
 		menu.Weapons_Btn_Pressed();
@@ -192,7 +192,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M13_buying_a_weapon_spends_coins()
+	public void buying_a_weapon_spends_coins()
 	{
 		start("main_menu");
 		menu.Weapons_Btn_Pressed();
@@ -207,7 +207,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M14_unlock_all_weapons_needs_a_paid_answer()
+	public void unlock_all_weapons_needs_a_paid_answer()
 	{
 		start("main_menu");
 		menu.Weapons_Btn_Pressed();
@@ -228,7 +228,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M15_coin_shop_lists_packs_and_hides_the_preview()
+	public void coin_shop_lists_packs_and_hides_the_preview()
 	{
 		start("main_menu");
 		menu.Weapons_Btn_Pressed();
@@ -257,7 +257,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M16_rating_in_app_pays_once()
+	public void rating_in_app_pays_once()
 	{
 		start("main_menu");
 		menu.nec_open();
@@ -271,7 +271,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M17_item_store_sells_items_for_coins()
+	public void item_store_sells_items_for_coins()
 	{
 		start("main_menu", ("total_coins", 1000), ("medic_pack_count", 1), ("air_strike_count", 0));
 		menu.store_open();
@@ -308,7 +308,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M18_video_replaces_the_menu_after_its_fade()
+	public void video_replaces_the_menu_after_its_fade()
 	{
 		start("main_menu");
 		menu.StreamVideo();
@@ -322,7 +322,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M19_unlock_all_episodes_needs_a_paid_answer()
+	public void unlock_all_episodes_needs_a_paid_answer()
 	{
 		start("main_menu");
 		menu.Unlock_Episodes();
@@ -338,7 +338,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M20_fighter_slideshow_wraps()
+	public void fighter_slideshow_wraps()
 	{
 		start("main_menu");
 		menu.ShowImage(1);
@@ -350,7 +350,7 @@ public class menu_tests
 	}
 
 	[Fact]
-	public void M21_ads_reach_the_ads_service()
+	public void ads_reach_the_ads_service()
 	{
 		start("main_menu");
 		menu.show_ads();

@@ -1,4 +1,4 @@
-// The rules, branches and error paths the jobs rest on, related cases grouped.
+// The rules, branches and error paths the scenes rest on, related cases grouped.
 using UnityEngine;
 using Xunit;
 using static world;
